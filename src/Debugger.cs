@@ -203,6 +203,8 @@ public class Debugger : MonoBehaviour {
 
 
 	public void StopVuforia(){
+		TurnOff ();
+		Debug.Log ("OK: Vuforia Stopped");
 	}
 
 	public void StartVuforia(){	

@@ -28,8 +28,7 @@ public class DetectDiceFace : MonoBehaviour {
 			return;
 		}
 			
-		// Only x and y velocity are tested; motion along z is ignored.
-		if (Mathf.Approximately (rb.velocity.y, 0f) && Mathf.Approximately (rb.velocity.x, 0f)) {
+		if (Mathf.Approximately (rb.velocity.y, 0f) && Mathf.Approximately (rb.velocity.x, 0f) && Mathf.Approximately (rb.velocity.z, 0f)) {
 			isMoving = false;
 		} else {
 			isMoving = true;
@@ -51,9 +50,10 @@ public class DetectDiceFace : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Leaving any trigger clears faceTouching, not only DicePlane.
+	/// Only leaving DicePlane clears faceTouching.
 	/// </summary>
 	void OnTriggerExit(Collider other) {
+		if (other.gameObject.name != "DicePlane") { return; }
 		faceTouching = false;
 	}
 }

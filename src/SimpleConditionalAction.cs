@@ -37,10 +37,9 @@ public class SimpleConditionalAction : MonoBehaviour {
 
 
     /// <summary>
-    /// Unity calls OnEnable, not OnEnabled, so Unity never calls this method and runned keeps its
-    /// value across disable and enable.
+    /// Re-enabling lets the action fire again.
     /// </summary>
-    void OnEnabled()
+    void OnEnable()
     {
         runned = false;
     }
@@ -185,6 +184,9 @@ public class SimpleConditionalAction : MonoBehaviour {
                 break;
             case (Actions.Deactivate):
                 SimpleConditionalAction.SetActive(false);
+                break;
+            case (Actions.Destroy):
+                Destroy(SimpleConditionalAction);
                 break;
             
         }

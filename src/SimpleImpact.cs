@@ -63,7 +63,10 @@ public class SimpleImpact : MonoBehaviour {
 
     private bool ThirdObjectSet(GameObject go)
     {
-        
+        if (actionDestination == ADs.ThirdObject && go == null)
+        {
+            return false; //show error
+        }
         return true; //everything is fine
     }
 
@@ -169,6 +172,11 @@ public class SimpleImpact : MonoBehaviour {
                 Animator anim = go.GetComponent<Animator>();//get the animator
                 int state = Convert.ToInt32(parameter);
                 anim.SetInteger("state",state);
+                break;
+
+            case (Actions.StopAnimation):
+                anim = go.GetComponent<Animator>();//get the animator
+                anim.SetInteger("state", 0);
                 break;
 
             case (Actions.Reset):

@@ -88,6 +88,14 @@ public class TimedActions : MonoBehaviour {
     /// <returns>false if there is an error</returns>
     public bool CheckErrors()
     {
+        //an entry with no object to act on
+        foreach (Entry entry in entries)
+        {
+            if (!entry.Self && entry.target == null)
+            {
+                return false;
+            }
+        }
 
         return true; //    is ok
     }

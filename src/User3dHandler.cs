@@ -229,7 +229,7 @@ public class User3dHandler : MonoBehaviour
                     float angle = Vector2.Angle(startVector, currentVector);
 
                     //select clockWise or counter clockwise angle
-                    if (Vector3.Cross(startVector, currentVector).y > 0)
+                    if (Vector3.Cross(startVector, currentVector).z > 0)
                     {
                         angle = -angle;
                     }
@@ -273,8 +273,7 @@ public class User3dHandler : MonoBehaviour
         {
             //difference between coodenates of the point clicked with respect to the position of the model
             posX = Input.mousePosition.x - dist.x; 
-            // In XZ mode the screen Y is divided by ZAxisSensibility, and OnMouseDrag divides the
-            // difference again. The depth therefore changes far more slowly than the X movement.
+            // In XZ mode the screen Y divided by ZAxisSensibility drives the depth.
             posZ = Input.mousePosition.y / ZAxisSensibility - dist.z; //put the third axis based in the y- coordenate of the touch
         }
     }
@@ -307,8 +306,7 @@ public class User3dHandler : MonoBehaviour
         //if is tridimensional in the XZ plane
         else
         {
-            float variable = Input.mousePosition.y - posZ;
-            variable = variable / ZAxisSensibility;
+            float variable = Input.mousePosition.y / ZAxisSensibility - posZ;
 
             newPos =
                 new Vector3(

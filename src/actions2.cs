@@ -107,6 +107,7 @@ public class actions2 : MonoBehaviour
 
     public void logMessage(GameObject objeto)
     {
+        Debug.Log(objeto.name);
     }
 
     public void openURL()

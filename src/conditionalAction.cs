@@ -3,8 +3,8 @@ using System.Collections;
 
 /// <summary>
 /// Each frame, checks conditionObjects against triggerEvent, combined by booleanOption, and runs
-/// action when no object sets flag. With an empty array flag stays false, so the action runs every
-/// frame.
+/// action while the condition holds: with AND, all objects in the state (an empty array too); with
+/// OR, at least one.
 /// </summary>
 public class conditionalAction : MonoBehaviour {
 	public GameObject[] conditionObjects;
@@ -94,7 +94,7 @@ public class conditionalAction : MonoBehaviour {
 				}
 			}
 				
-			if (!flag) {		
+			if (flag) {		
 					runAction ();
 			} else {
 				runned = false;

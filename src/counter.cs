@@ -64,9 +64,8 @@ public class counter : MonoBehaviour {
 		if (ended) {
 			return;
 		}
-		// The next value is parsed from the displayed text, so textObject must hold a plain
-		// integer here.
-		count = System.Convert.ToInt32 (textObject.text) + 1;
+		// The next value is parsed from the displayed text, before the "/" when showNOfM.
+		count = System.Convert.ToInt32 (textObject.text.Split ('/') [0]) + 1;
 		audio1.Play ();
 
 		// With no MeshRenderer or Collider, the null reference is swallowed. Otherwise the object
@@ -86,7 +85,7 @@ public class counter : MonoBehaviour {
 		if (ended) {
 			return;
 		}
-		count = System.Convert.ToInt32 (textObject.text) - 1;
+		count = System.Convert.ToInt32 (textObject.text.Split ('/') [0]) - 1;
 		audio1.Play ();
 		change ();
 		if (DeactivateOnTouch) {
