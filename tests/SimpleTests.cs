@@ -91,9 +91,12 @@ public class SimpleTests : Scene
     [Fact]
     public void TwinkleLightDrawsTheIntensityBetweenItsBounds()
     {
-        Light light = Add<Light>();
-        light.gameObject.AddComponent<TwinkleLight>().minimumValue = 0.2f;
-        light.GetComponent<TwinkleLight>().maximumValue = 0.8f;
+        GameObject go = Inactive();
+        Light light = go.AddComponent<Light>();
+        TwinkleLight twinkle = go.AddComponent<TwinkleLight>();
+        twinkle.minimumValue = 0.2f;
+        twinkle.maximumValue = 0.8f;
+        go.SetActive(true);
         var seen = new System.Collections.Generic.HashSet<float>();
         for (int i = 0; i < 10; i++)
         {
