@@ -215,11 +215,11 @@ public class Debugger : MonoBehaviour {
 	private void DeactivateDatasets(){
 		TrackerManager trackerManager = TrackerManager.Instance; 
 		ObjectTracker objtracker = TrackerManager.Instance.GetTracker<Vuforia.ObjectTracker> ();
-		TrackerManager.Instance.GetTracker<Vuforia.ObjectTracker>().Stop();
 		if (objtracker == null) {
 			Debug.Log ("OBJECT TRACKER NO DETECTADO, ABORTADO");
 			return;
 		}
+		objtracker.Stop ();
 		IEnumerable<DataSet> alldatasets = objtracker.GetDataSets ();
 		IEnumerable<Vuforia.DataSet> activeDataSets = objtracker.GetActiveDataSets ();
 		List<Vuforia.DataSet> activeDataSetsRef = activeDataSets.ToList ();

@@ -40,11 +40,10 @@ public class counter : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Disabling resets the count and text, but not ended, so a finished counter stays finished.
+	/// Disabling resets the count but keeps the text, and not ended, so a finished counter stays finished.
 	/// </summary>
 	void OnDisable()	{
 		count = 0;
-		textObject.text = "0";
 	}
 
 	private void countAction ()

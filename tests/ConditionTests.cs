@@ -124,16 +124,16 @@ public class ConditionTests : Scene
     {
         Text text = NewText("2");
         GameObject reached = Inactive("Reached"), toucher = new GameObject("Toucher");
-        counter count = Counter(text, reached, c => { c.mode = counter.Modes.decrease; c.ToucherObject = toucher; c.finalValue = 0; c.DeactivateOnTouch = true; });
+        counter[] counts = new counter[2];
+        for (int i = 0; i < 2; i++)
+            counts[i] = Counter(text, reached, c => { c.mode = counter.Modes.decrease; c.ToucherObject = toucher; c.finalValue = 0; c.DeactivateOnTouch = true; });
         Host.Frame();
-        count.gameObject.SendMessage("OnCollisionEnter", new Collision(toucher));
-        Assert.False(count.gameObject.activeSelf);
+        counts[0].gameObject.SendMessage("OnCollisionEnter", new Collision(toucher));
+        Assert.False(counts[0].gameObject.activeSelf);
+        Assert.Equal("1", text.text);
         Assert.False(reached.activeSelf);
 
-        Assert.Equal("0", text.text);
-        count.gameObject.SetActive(true);
-        text.text = "1";
-        count.gameObject.SendMessage("OnCollisionEnter", new Collision(toucher));
+        counts[1].gameObject.SendMessage("OnCollisionEnter", new Collision(toucher));
         Assert.Equal("0", text.text);
         Assert.True(reached.activeSelf);
     }

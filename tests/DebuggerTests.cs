@@ -40,6 +40,15 @@ public class DebuggerTests : Scene
     [Fact]
     public void TheDebugKeysStartVuforiaAndSwapTheCameras()
     {
+        // X before Vuforia starts: the tracker check logs, and the main camera comes back.
+        BuildDebugger();
+        Press(KeyCode.I);
+        Press(KeyCode.X);
+        Assert.Contains("OBJECT TRACKER NO DETECTADO, ABORTADO", Debug.logged);
+        Assert.Equal(0, Count("AR(Clone)"));
+        Assert.Equal(2, Count("Main(Clone)"));
+
+        Host.Reset();
         BuildDebugger();
         Assert.Equal("Main(Clone)", Camera.main.name);
         Assert.Null(Tracker());
