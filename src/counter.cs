@@ -40,7 +40,7 @@ public class counter : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Disabling resets the count but keeps the text, and not ended, so a finished counter stays finished.
+	/// Disabling resets the count but not the text or ended, so a finished counter stays finished.
 	/// </summary>
 	void OnDisable()	{
 		count = 0;
