@@ -110,6 +110,11 @@ public class SimonGame : MonoBehaviour {
     {
         // The number is 1-based, matching the button numbering used by callers; playInternal
         // subtracts one before indexing objects and sequence.
+        //a finished game takes no presses
+        if (!playing)
+        {
+            return;
+        }
         StartCoroutine(playInternal(numberOfObject, true));
     }
 
@@ -212,8 +217,8 @@ public class SimonGame : MonoBehaviour {
             //deactivate the fail object
             failObject.SetActive(false);
 
-            //if the fails counter is equals to the number of allowed fails
-            if (failCounter == NumberOfAllowedFails)
+            //if the fails counter reaches the number of allowed fails
+            if (failCounter >= NumberOfAllowedFails)
             {
                 //game over you lose
                 lose();

@@ -66,5 +66,8 @@ public class SimonGameTests : Scene
         Host.Run(5);
         Assert.Equal("2", fails.text);
         Assert.True(lose.activeSelf);
+        game.play(wrong);
+        Host.Run(5);
+        Assert.Equal("2", fails.text);
     }
 }
