@@ -3,8 +3,8 @@ using System.Collections;
 
 /// <summary>
 /// Each frame, checks conditionObjects against triggerEvent, combined by booleanOption, and runs
-/// action while the condition holds: with AND, all objects in the state (an empty array too); with
-/// OR, at least one.
+/// action once each time the condition comes to hold: with AND, all objects in the state (an empty
+/// array too); with OR, at least one.
 /// </summary>
 public class conditionalAction : MonoBehaviour {
 	public GameObject[] conditionObjects;
@@ -45,7 +45,7 @@ public class conditionalAction : MonoBehaviour {
 	void Start () { 
 	}
 
-	void OnEnabled()
+	void OnEnable()
 	{	
 		runned = false;
 	}
@@ -107,6 +107,9 @@ public class conditionalAction : MonoBehaviour {
 	/// A null target means the action applies to this component's own GameObject.
 	/// </summary>
 	private void runAction () {
+		if (runned) {
+			return;
+		}
 		runned = true;
 		GameObject t;
 		if (target == null) {
@@ -144,8 +147,10 @@ public class conditionalAction : MonoBehaviour {
 		
 		//check if there is a sound to play
 		if (sound) {	
-			// Each run adds another AudioSource to this object rather than reusing audio1.
-			audio1 = this.gameObject.AddComponent<AudioSource> ();
+			// One AudioSource is added on the first run and reused after.
+			if (audio1 == null) {
+				audio1 = this.gameObject.AddComponent<AudioSource> ();
+			}
 			audio1.clip = sound;
 			audio1.Play ();		
 		}

@@ -86,16 +86,22 @@ public class ConditionTests : Scene
         Host.Frame();
         Assert.Equal(3, animator.GetInteger("state"));
         Assert.True(action.GetComponent<AudioSource>().isPlaying);
-        condition.SetActive(false);
         Host.Run(0.25f);
         Assert.Equal(0, animator.GetInteger("state"));
 
-        action.action = conditionalAction.Actions.ApplyForce;
-        condition.SetActive(true);
-        Host.Frame();
+        // Once each time the condition comes to hold, with one AudioSource.
+        void Again(conditionalAction.Actions next)
+        {
+            action.action = next;
+            condition.SetActive(false);
+            Host.Frame();
+            condition.SetActive(true);
+            Host.Run(0.3f);
+        }
+        Again(conditionalAction.Actions.ApplyForce);
         Assert.Equal(1, body.velocity.x, 3);
-        action.action = conditionalAction.Actions.Destroy;
-        Host.Frame();
+        Assert.Single(Object.FindObjectsOfType(typeof(AudioSource)));
+        Again(conditionalAction.Actions.Destroy);
         Assert.True(target == null);
     }
 
