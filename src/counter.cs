@@ -67,11 +67,13 @@ public class counter : MonoBehaviour {
 		count = System.Convert.ToInt32 (textObject.text.Split ('/') [0]) + 1;
 		audio1.Play ();
 
-		// With no MeshRenderer or Collider, the null reference is swallowed. Otherwise the object
-		// is hidden and stops colliding after one touch.
+		// The object is hidden and stops colliding after one touch; a missing MeshRenderer or
+		// Collider is passed over.
 		try {
 			MeshRenderer mr = GetComponent<MeshRenderer> ();
-			mr.enabled = false;
+			if (mr != null) {
+				mr.enabled = false;
+			}
 			Collider c = GetComponent<Collider> ();
 			c.enabled = false;
 		} catch {

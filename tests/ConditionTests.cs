@@ -115,7 +115,7 @@ public class ConditionTests : Scene
     {
         Text text = NewText("0");
         GameObject reached = Inactive("Reached"), ball = new GameObject("Ball") { tag = "Ball" };
-        counter count = Counter(text, reached, c => { c.mode = counter.Modes.increase; c.ToucherTag = "Ball"; c.finalValue = 3; c.showNOfM = true; });
+        counter count = Counter(text, reached, c => { c.mode = counter.Modes.increase; c.ToucherTag = "Ball"; c.finalValue = 3; c.showNOfM = true; c.gameObject.AddComponent<Collider>(); });
         Host.Frame();
         count.gameObject.SendMessage("OnCollisionEnter", new Collision(new GameObject("Other")));
         Assert.Equal("0", text.text);
@@ -123,6 +123,7 @@ public class ConditionTests : Scene
             count.gameObject.SendMessage("OnCollisionEnter", new Collision(ball));
         Assert.Equal("3/3", text.text);
         Assert.True(reached.activeSelf);
+        Assert.False(count.GetComponent<Collider>().enabled);
     }
 
     [Fact]
