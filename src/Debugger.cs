@@ -62,8 +62,9 @@ public class Debugger : MonoBehaviour {
 	}
 
 	IEnumerator Swap2AR(){
-		// Destroing the main camera before given frame load
+		// Destroing the main camera, and any AR camera, before given frame load
 		Destroy (MainCamera);
+		Destroy (ARCamera);
 
 		//Loading the Vuforia dataset
 		StartVuforia();
@@ -87,12 +88,14 @@ public class Debugger : MonoBehaviour {
 
 	IEnumerator Swap2Main(){
 		// Destroing the AR camera before given frame load
-		ARCamera.GetComponent<Vuforia.VuforiaBehaviour>().enabled=false;
-		DefaultInitializationErrorHandler garbageOne = ARCamera.GetComponent<DefaultInitializationErrorHandler>();
-		garbageOne.enabled=false;
-		Vuforia.VideoBackgroundBehaviour garbageTwo = ARCamera.GetComponent<Vuforia.VideoBackgroundBehaviour>();
-		garbageTwo.enabled=false;
-		Destroy(ARCamera);
+		if (ARCamera != null) {
+			ARCamera.GetComponent<Vuforia.VuforiaBehaviour>().enabled=false;
+			DefaultInitializationErrorHandler garbageOne = ARCamera.GetComponent<DefaultInitializationErrorHandler>();
+			garbageOne.enabled=false;
+			Vuforia.VideoBackgroundBehaviour garbageTwo = ARCamera.GetComponent<Vuforia.VideoBackgroundBehaviour>();
+			garbageTwo.enabled=false;
+			Destroy(ARCamera);
+		}
 		DeactivateDatasets ();
 
 		// Waits until every VuforiaBehaviour is gone before the main camera is spawned.

@@ -83,6 +83,13 @@ public class SpawnMachine : MonoBehaviour
         StartCoroutine(Spawn());
     }
 
+    void OnDisable()
+    {
+        //back to the configured frequencies for the next enable
+        minimumFrequency = initialMinimumFrequency;
+        maximumFrequency = initialMaximumFrequency;
+    }
+
 
 
     /// <summary>
@@ -142,7 +149,7 @@ public class SpawnMachine : MonoBehaviour
 
 
             //Decrease the frequency
-            if(incrementFactor != 0)
+            if(incrementalSpawn && incrementFactor != 0)
             {
                 // Each spawn lowers the bounds linearly, down to 0.1 s. For example, a start of 2
                 // with factor 0.25 gives 1.5, then 1, then 0.5, then 0.1.

@@ -152,7 +152,7 @@ public class User3dHandler : MonoBehaviour
             }
 
             //if the impact happens on this object
-            if (hit.transform.name == transform.name)
+            if (hit.transform == transform)
             {
                 //Check if the Ray impact the described plane
                 float distance; //distance beteween the camera and the impact point
