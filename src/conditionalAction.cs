@@ -55,16 +55,16 @@ public class conditionalAction : MonoBehaviour {
 		flag = false;
 			
 		// LOGIC AND
-		if ((int)booleanOption == (int)Options.AND) {
+		if (booleanOption == Options.AND) {
 			foreach (GameObject i in conditionObjects) {
 				// Under AND, one object not in the state named by triggerEvent blocks the action.
-				switch ((int)triggerEvent) {
-				case (int)KindOfEvents.onActivation:
+				switch (triggerEvent) {
+				case KindOfEvents.onActivation:
 					if (!i.activeSelf) {
 						flag = true;
 					}
 					break;
-				case (int)KindOfEvents.OnDeactivation:
+				case KindOfEvents.OnDeactivation:
 					if (i.activeSelf) {
 						flag = true;
 					}
@@ -80,13 +80,13 @@ public class conditionalAction : MonoBehaviour {
 		} else { //LOGIC OR
 			
 			foreach (GameObject i in conditionObjects) {
-				switch ((int)triggerEvent) {
-				case (int)KindOfEvents.onActivation:
+				switch (triggerEvent) {
+				case KindOfEvents.onActivation:
 					if (i.activeSelf) {
 						flag = true;
 					}
 					break;
-				case (int)KindOfEvents.OnDeactivation:
+				case KindOfEvents.OnDeactivation:
 					if (!i.activeSelf) {
 						flag = true;
 					}
@@ -118,30 +118,30 @@ public class conditionalAction : MonoBehaviour {
 			t = target;
 		}
 
-		switch ((int)action) {	
-		case (int)Actions.Activate:
+		switch (action) {	
+		case Actions.Activate:
 			t.SetActive (true);
 			break;
-		case (int)Actions.Deactivate:
+		case Actions.Deactivate:
 			t.SetActive (false);
 			break;
-		case (int)Actions.ApplyForce:
+		case Actions.ApplyForce:
 			// ApplyForce needs a Rigidbody on the target and Animate needs an Animator. Otherwise
 			// GetComponent returns null and the next line throws.
 			Rigidbody rb = t.GetComponent<Rigidbody> ();
 			rb.AddForce (forceVector,ForceMode.Force);
 			break;
-		case (int)Actions.Destroy:
+		case Actions.Destroy:
 			Destroy (t);
 			break;
-		case (int)Actions.Animate:
+		case Actions.Animate:
 			Animator animator = t.GetComponent<Animator> ();
 			animator.SetInteger ("state", AnimState);
 			if (ReturnToZeroState) {
 				StartCoroutine (setAnimState (animator, 0));
 			}
 			break;
-		case (int)Actions.OnlySound:
+		case Actions.OnlySound:
 			break;
 		}
 		
@@ -159,9 +159,9 @@ public class conditionalAction : MonoBehaviour {
 	/// <summary>
 	/// After 0.2 s the animator's "state" returns to 0, so AnimState is held only briefly.
 	/// </summary>
-	IEnumerator setAnimState(Animator anim3 , int state3)
+	IEnumerator setAnimState(Animator anim , int state)
 	{
 		yield return new WaitForSeconds (0.2f);
-		anim3.SetInteger ("state", 0);
+		anim.SetInteger ("state", 0);
 	}
 }
