@@ -90,10 +90,8 @@ public class Debugger : MonoBehaviour {
 		// Destroing the AR camera before given frame load
 		if (ARCamera != null) {
 			ARCamera.GetComponent<Vuforia.VuforiaBehaviour>().enabled=false;
-			DefaultInitializationErrorHandler garbageOne = ARCamera.GetComponent<DefaultInitializationErrorHandler>();
-			garbageOne.enabled=false;
-			Vuforia.VideoBackgroundBehaviour garbageTwo = ARCamera.GetComponent<Vuforia.VideoBackgroundBehaviour>();
-			garbageTwo.enabled=false;
+			ARCamera.GetComponent<DefaultInitializationErrorHandler>().enabled=false;
+			ARCamera.GetComponent<Vuforia.VideoBackgroundBehaviour>().enabled=false;
 			Destroy(ARCamera);
 		}
 		DeactivateDatasets ();
@@ -120,7 +118,6 @@ public class Debugger : MonoBehaviour {
 	}
 
 	public void SwitchTargetByName(string activateThisDataset){	
-		TrackerManager trackerManager = TrackerManager.Instance; 
 		ObjectTracker objtracker = TrackerManager.Instance.GetTracker<Vuforia.ObjectTracker> ();
 
 		if (objtracker == null) {
@@ -152,7 +149,6 @@ public class Debugger : MonoBehaviour {
 	public void ActivateTarget(string loadThisDataset){
 		
 	
-		TrackerManager trackerManager = TrackerManager.Instance; 
 		ObjectTracker objtracker = TrackerManager.Instance.GetTracker<Vuforia.ObjectTracker> ();
 		
 		if (objtracker == null) {
@@ -178,7 +174,6 @@ public class Debugger : MonoBehaviour {
 	}
 
 	private void TurnOff(){		
-		TrackerManager trackerManager = TrackerManager.Instance; 
 		ObjectTracker objtracker = TrackerManager.Instance.GetTracker<Vuforia.ObjectTracker> ();
 
 		if (objtracker == null) {
@@ -192,12 +187,12 @@ public class Debugger : MonoBehaviour {
 
 	private void NewMainCameraInstance(){		
 		// Kept so Swap2AR can destroy this instance.
-		MainCamera = Instantiate(MainCameraPrefab,MainCameraPrefab.transform.position,MainCameraPrefab.transform.rotation) as GameObject;
+		MainCamera = Instantiate(MainCameraPrefab,MainCameraPrefab.transform.position,MainCameraPrefab.transform.rotation);
 		Debug.Log ("OK: Camara MAin instanciada");
 	}
 		
 	private void NewCameraInstance(){		
-		ARCamera = Instantiate(ARCameraPrefab,ARCameraPrefab.transform.position,ARCameraPrefab.transform.rotation) as GameObject;
+		ARCamera = Instantiate(ARCameraPrefab,ARCameraPrefab.transform.position,ARCameraPrefab.transform.rotation);
 		ARCamera.GetComponent<Vuforia.VuforiaBehaviour>().enabled=true;
 		ARCamera.GetComponent<DefaultInitializationErrorHandler>().enabled=true;
 		Debug.Log ("OK: Camara AR instanciada");
@@ -216,7 +211,6 @@ public class Debugger : MonoBehaviour {
 	}
 		
 	private void DeactivateDatasets(){
-		TrackerManager trackerManager = TrackerManager.Instance; 
 		ObjectTracker objtracker = TrackerManager.Instance.GetTracker<Vuforia.ObjectTracker> ();
 		if (objtracker == null) {
 			Debug.Log ("OBJECT TRACKER NO DETECTADO, ABORTADO");
