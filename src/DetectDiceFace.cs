@@ -36,7 +36,7 @@ public class DetectDiceFace : MonoBehaviour {
 			
 		if (!isMoving && faceTouching) {
 			rolling = false;
-			BoardManager bm = (BoardManager)FindObjectOfType (typeof(BoardManager));
+			BoardManager bm = FindObjectOfType<BoardManager> ();
 			bm.SetValue (name);
 		}
 	}

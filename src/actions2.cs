@@ -368,12 +368,12 @@ public class actions2 : MonoBehaviour
         // FindObjectsOfType skips inactive objects, so objects inactive now are left untouched by
         // restoreScene. Positions and rotations are world-space.
         var objs = FindObjectsOfType(typeof(GameObject));
-        foreach (var obj in objs)
+        foreach (GameObject obj in objs)
         {
-            current_obj_trans_value[(GameObject)obj] = ((GameObject)obj).transform.position;
-            current_obj_rotation_value[(GameObject)obj] = ((GameObject)obj).transform.rotation;
-            current_obj_scale_value[(GameObject)obj] = ((GameObject)obj).transform.localScale;
-            current_obj_active_value[(GameObject)obj] = ((GameObject)obj).activeSelf;
+            current_obj_trans_value[obj] = obj.transform.position;
+            current_obj_rotation_value[obj] = obj.transform.rotation;
+            current_obj_scale_value[obj] = obj.transform.localScale;
+            current_obj_active_value[obj] = obj.activeSelf;
         }
     }
 
