@@ -160,16 +160,16 @@ public class SimpleConditionalAction : MonoBehaviour {
     {
         runned = true;
 
-        //define the SimpleConditionalAction
-        GameObject SimpleConditionalAction;
+        //define the target
+        GameObject target;
         // With no TargetObject set, the action applies to this object.
         if (TargetObject == null)
         {
-            SimpleConditionalAction = gameObject;
+            target = gameObject;
         }
         else
         {
-            SimpleConditionalAction = TargetObject;
+            target = TargetObject;
         }
 
 
@@ -180,13 +180,13 @@ public class SimpleConditionalAction : MonoBehaviour {
 
             //Activate/deactivate the object
             case (Actions.Activate):
-                SimpleConditionalAction.SetActive(true);
+                target.SetActive(true);
                 break;
             case (Actions.Deactivate):
-                SimpleConditionalAction.SetActive(false);
+                target.SetActive(false);
                 break;
             case (Actions.Destroy):
-                Destroy(SimpleConditionalAction);
+                Destroy(target);
                 break;
             
         }

@@ -306,13 +306,13 @@ public class User3dHandler : MonoBehaviour
         //if is tridimensional in the XZ plane
         else
         {
-            float variable = Input.mousePosition.y / ZAxisSensibility - posZ;
+            float depth = Input.mousePosition.y / ZAxisSensibility - posZ;
 
             newPos =
                 new Vector3(
                     Input.mousePosition.x - posX,
                     dist.y,
-                    variable);
+                    depth);
         }
 
         //get the world point from the camera coodenates and turn it in the objects position
